@@ -71,6 +71,7 @@ public class Figure : MonoBehaviour
             
 
             spriteRenderer = GetComponent<SpriteRenderer>();
+            lineRenderer = GetComponent<LineRenderer>();
             spriteRenderer.color = Color.white;
             spriteName = spriteRenderer.sprite.name;
 

@@ -1,0 +1,11 @@
+/// <summary>
+/// Indexes GameFunc.frgireColor and GameFunc.ColorString, so the order must stay in step with them.
+/// </summary>
+public enum ColorSelect
+{
+    Red,
+    Yellow,
+    Blue,
+    Green,
+    Violet
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A prop that a figure fires when it lights.
+/// </summary>
+public interface FigureProp
+{
+    void ActivationProp();
+}

@@ -1,0 +1,4 @@
+public enum GuideEnum
+{
+    _color
+}
