@@ -16,7 +16,6 @@ public static class Level
     public static FigureDeath wall;
     public static GameData gameData;
     public static FixedManager fixedManager;
-    public static EventSystem eventSystem;
 
     public static void Build()
     {
@@ -82,7 +81,7 @@ public static class Level
             hidden.SetActive(false);
         Make("ServicesManager", null).AddComponent<ServicesManager>();
         Make("NotificationManger", null).AddComponent<NotificationManger>();
-        eventSystem = Make("EventSystem", null).AddComponent<EventSystem>();
+        EventSystem eventSystem = Make("EventSystem", null).AddComponent<EventSystem>();
         eventSystem.uiObjects.Add((power.gameObject, new Vector2(0, 0), new Vector2(300, 80)));
     }
 
