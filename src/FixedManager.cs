@@ -174,7 +174,7 @@ private     CountDownManager countBuffTime = null;
         }
     }
     /// <summary>
-    /// Fills energy, spends one unit for the stored scene and loads it.
+    /// Fills energy, spends one unit for the stored scene, restarts the countdown and loads it.
     /// </summary>
     void FuHuo()
     {
@@ -186,7 +186,9 @@ private     CountDownManager countBuffTime = null;
         }
         Prefs.CurPower = 5;
         Prefs.CurPower--;
-        countText.gameObject.SetActive(false);
+        countText.gameObject.SetActive(true);
+        countBuffTime = new CountDownManager(timeCount, countText, TimeFormat.None_M_S, CoutTomeCall);
+        countBuffTime.RegisterTriggerTime(1);
 
         ShowPower();
         free.SetActive(false);
