@@ -1,5 +1,5 @@
 /// <summary>
-/// Indexes GameFunc.frgireColor and GameFunc.ColorString, so the order must stay in step with them.
+/// Indexes GameFunc.figureColor and GameFunc.ColorString, so the order must stay in step with them.
 /// </summary>
 public enum ColorSelect
 {

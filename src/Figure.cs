@@ -44,9 +44,9 @@ public class Figure : MonoBehaviour
         soundPlayer = FindObjectOfType<SoundPlayer>();
         gameManager = FindObjectOfType<GameManager>();
 
-        // The colorSelect value indexes GameFunc.frgireColor, so it must stay within that array's
+        // The colorSelect value indexes GameFunc.figureColor, so it must stay within that array's
         // five entries.
-        figureColor = GameFunc.frgireColor[(int)colorSelect];
+        figureColor = GameFunc.figureColor[(int)colorSelect];
         particles = transform.Find("Particles").gameObject;
 
         ParticleSystem[] particlesFigure = particles.GetComponentsInChildren<ParticleSystem>();
@@ -203,13 +203,13 @@ public class Figure : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
         }
         yield return null;
-        spriteRenderer.material = LevelResources.intance.outlineMaterials[5];
+        spriteRenderer.material = LevelResources.instance.outlineMaterials[5];
         spriteRenderer.color = Color.white;
     }
 
     void OutLineClose()
     {
-        spriteRenderer.material = LevelResources.intance.outlineMaterials[5];
+        spriteRenderer.material = LevelResources.instance.outlineMaterials[5];
         spriteRenderer.color = Color.white;
     }
 
@@ -264,10 +264,10 @@ public class Figure : MonoBehaviour
             color = nextFigure.FigureColor;
             color.a = 0f;
             lineRenderer.endColor = color;
-            StartCoroutine("ShowLineRederer2");
+            StartCoroutine("ShowLineRenderer2");
         }
     }
-        IEnumerator ShowLineRederer2()
+        IEnumerator ShowLineRenderer2()
     {
         for (int i = 0; i < 20; i++)
         {

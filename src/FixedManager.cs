@@ -43,7 +43,7 @@ private     CountDownManager countBuffTime = null;
         if (Prefs.CurPower < 5)
         {
             countText.gameObject.SetActive(true);
-            countBuffTime = new CountDownManager(timeCount-(int)(timeA.TotalSeconds% timeCount), countText, TimeFormat.None_M_S, CoutTomeCall);
+            countBuffTime = new CountDownManager(timeCount-(int)(timeA.TotalSeconds% timeCount), countText, TimeFormat.None_M_S, CountTimeCall);
             countBuffTime.RegisterTriggerTime(1);
         }
         else
@@ -65,7 +65,7 @@ private     CountDownManager countBuffTime = null;
     /// Runs when a countdown ends. It adds one unit and restarts a full countdown while below 5,
     /// otherwise it hides the timer.
     /// </summary>
-    public void CoutTomeCall()
+    public void CountTimeCall()
     {
         Prefs.CurTimeCount = System.DateTime.Now.Ticks;
         countBuffTime.UnRegisterTriggerTime();
@@ -74,7 +74,7 @@ private     CountDownManager countBuffTime = null;
         {
             countBuffTime = null;          
             countText.gameObject.SetActive(true);
-            countBuffTime = new CountDownManager(timeCount, countText, TimeFormat.None_M_S, CoutTomeCall);
+            countBuffTime = new CountDownManager(timeCount, countText, TimeFormat.None_M_S, CountTimeCall);
             countBuffTime.RegisterTriggerTime(1);
         }
         else
@@ -122,7 +122,7 @@ private     CountDownManager countBuffTime = null;
             if (countBuffTime == null)
             {
                 countText.gameObject.SetActive(true);
-                countBuffTime = new CountDownManager(timeCount, countText, TimeFormat.None_M_S, CoutTomeCall);
+                countBuffTime = new CountDownManager(timeCount, countText, TimeFormat.None_M_S, CountTimeCall);
                 countBuffTime.RegisterTriggerTime(1);
             }
         }
@@ -187,7 +187,7 @@ private     CountDownManager countBuffTime = null;
         Prefs.CurPower = 5;
         Prefs.CurPower--;
         countText.gameObject.SetActive(true);
-        countBuffTime = new CountDownManager(timeCount, countText, TimeFormat.None_M_S, CoutTomeCall);
+        countBuffTime = new CountDownManager(timeCount, countText, TimeFormat.None_M_S, CountTimeCall);
         countBuffTime.RegisterTriggerTime(1);
 
         ShowPower();

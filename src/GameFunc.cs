@@ -7,7 +7,7 @@ public static class GameFunc
     /// <summary>
     /// Indexed by the ColorSelect value, so the order and count must stay in step with that enum.
     /// </summary>
-    public static Color[] frgireColor =   { new Color(247 / 255f, 36 / 255f, 107 / 255f) ,
+    public static Color[] figureColor =   { new Color(247 / 255f, 36 / 255f, 107 / 255f) ,
                                             new Color(1, 209 / 255f, 46 / 255f) ,
                                             new Color(79 / 255f, 191 / 255f, 1) ,  
                                             new Color(31 / 255f, 229 / 255f, 202 / 255f) , 

@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class LevelResources : MonoBehaviour
 {
-    public static LevelResources intance;
+    public static LevelResources instance;
     public Material[] outlineMaterials;
 
     void Awake()
     {
-        intance = this;
+        instance = this;
     }
 }
