@@ -61,11 +61,11 @@ public class Figure : MonoBehaviour
         // Glow sprites start fully transparent in the figure colour, and FigureLightShow fades
         // them in.
         figureLight = transform.Find("light").GetComponentsInChildren<SpriteRenderer>();
-        foreach (SpriteRenderer figureLight in figureLight)
+        foreach (SpriteRenderer light in figureLight)
         {
             Color color = figureColor;
             color.a = 0f;
-            figureLight.color = color;
+            light.color = color;
         }
 
             
@@ -113,7 +113,7 @@ public class Figure : MonoBehaviour
     /// Nothing here checks isActiveted, so every call decrements figures and adds score again.
     /// FigureBomb calls this with the figure's own object, which then scores as a figure hit.
     /// </summary>
-    public void LightUp(GameObject collision)
+    public void LightUp(GameObject other)
     {
         soundPlayer.PlaySound("figure");
 
@@ -129,7 +129,7 @@ public class Figure : MonoBehaviour
         gameManager.SetGuideText(guideType, guideText);
 
         // A player touch gives 15. Being lit by another figure gives 20 and raises maxScore by 5.
-        if (collision.gameObject.tag == "Player")
+        if (other.tag == "Player")
         {
             gameManager.score += 15;
 
@@ -161,11 +161,11 @@ public class Figure : MonoBehaviour
         for (int i = 0; i < 30; i++)
         {
             yield return new WaitForSeconds(0.02f);
-            foreach (SpriteRenderer figureLight in figureLight)
+            foreach (SpriteRenderer light in figureLight)
             {
                 Color color = figureColor;
                 color.a = (i + 1) / 30f;
-                figureLight.color = color;
+                light.color = color;
             }
         }
     }

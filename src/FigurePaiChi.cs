@@ -4,14 +4,14 @@ public class FigurePaiChi : MonoBehaviour, FigureProp
 {
     [Header("力")]
     public float power = 100;
-    bool isXiQu = false;
+    bool isPaiChi = false;
     void Start()
     {
     }
 
     void FigureProp.ActivationProp()
     {
-        isXiQu = true;
+        isPaiChi = true;
     }
     /// <summary>
     /// Once activated, every overlapping object tagged Figure is pushed straight away from this
@@ -20,7 +20,7 @@ public class FigurePaiChi : MonoBehaviour, FigureProp
     void OnTriggerStay2D(Collider2D collision)
     {
 
-        if (!isXiQu) return;
+        if (!isPaiChi) return;
 
         if (collision.gameObject.tag != "Figure") return;
         {

@@ -34,16 +34,16 @@ private     CountDownManager countBuffTime = null;
         System.TimeSpan timeNow = new System.TimeSpan(dateTime.Ticks);
         System.TimeSpan timeLast = new System.TimeSpan(Prefs.CurTimeCount);
         // Duration() makes the gap positive even if the clock moved back.
-        System.TimeSpan timeA = timeNow.Subtract(timeLast).Duration();
+        System.TimeSpan timePassed = timeNow.Subtract(timeLast).Duration();
 
         // Whole intervals since the last save are added. With 700 s and timeCount 300, 2 units are
         // added and the first countdown is 300 - 100 = 200 s.
-        Prefs.CurPower += (int)(timeA.TotalSeconds/ timeCount);
+        Prefs.CurPower += (int)(timePassed.TotalSeconds/ timeCount);
         Prefs.CurTimeCount = System.DateTime.Now.Ticks;
         if (Prefs.CurPower < 5)
         {
             countText.gameObject.SetActive(true);
-            countBuffTime = new CountDownManager(timeCount-(int)(timeA.TotalSeconds% timeCount), countText, TimeFormat.None_M_S, CountTimeCall);
+            countBuffTime = new CountDownManager(timeCount-(int)(timePassed.TotalSeconds% timeCount), countText, TimeFormat.None_M_S, CountTimeCall);
             countBuffTime.RegisterTriggerTime(1);
         }
         else
