@@ -38,7 +38,7 @@ public class FigureBomb : MonoBehaviour, FigureProp
             childFigure[i].transform.parent=null;
             Vector3 dir = childFigure[i].transform.position - this.transform.position;
             childFigure[i].GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
-            childFigure[i].gameObject.GetComponent<Rigidbody2D>().AddForce(dir.normalized*power);
+            childFigure[i].GetComponent<Rigidbody2D>().AddForce(dir.normalized*power);
             childFigure[i].GetComponent<Collider2D>().enabled = true;
             childFigure[i].LightUp(childFigure[i].gameObject);
         }

@@ -8,7 +8,7 @@ public class FigureDeath : MonoBehaviour
         // isOver is set.
         if (collision.gameObject.tag == "Player")
         {
-            if (!(FindObjectOfType<GameManager>()).isOver)
+            if (!FindObjectOfType<GameManager>().isOver)
             {
                 FindObjectOfType<GameManager>().TryToLose();
                 FindObjectOfType<SoundPlayer>().PlaySound("death");

@@ -30,8 +30,7 @@ private     CountDownManager countBuffTime = null;
     // Start is called before the first frame update
     void Start()
     {
-        System.DateTime dateTime = System.DateTime.Now;
-        System.TimeSpan timeNow = new System.TimeSpan(dateTime.Ticks);
+        System.TimeSpan timeNow = new System.TimeSpan(System.DateTime.Now.Ticks);
         System.TimeSpan timeLast = new System.TimeSpan(Prefs.CurTimeCount);
         // Duration() makes the gap positive even if the clock moved back.
         System.TimeSpan timePassed = timeNow.Subtract(timeLast).Duration();
@@ -169,8 +168,7 @@ private     CountDownManager countBuffTime = null;
         // Nothing happens without a ServicesManager. FuHuo runs as the reward callback.
         if(ServicesManager.instance != null)
         {
-            System.Action action = new System.Action(FuHuo);
-            ServicesManager.instance.ShowRewardedVideoAdAdmob(action);
+            ServicesManager.instance.ShowRewardedVideoAdAdmob(FuHuo);
         }
     }
     /// <summary>
