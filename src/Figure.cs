@@ -68,13 +68,10 @@ public class Figure : MonoBehaviour
             light.color = color;
         }
 
-            
-
-            spriteRenderer = GetComponent<SpriteRenderer>();
-            lineRenderer = GetComponent<LineRenderer>();
-            spriteRenderer.color = Color.white;
-            spriteName = spriteRenderer.sprite.name;
-
+        spriteRenderer = GetComponent<SpriteRenderer>();
+        lineRenderer = GetComponent<LineRenderer>();
+        spriteRenderer.color = Color.white;
+        spriteName = spriteRenderer.sprite.name;
 
         // Integer Random.Range excludes the upper bound, so one of decorate/1, decorate/2 or
         // decorate/3 is shown. All three children must exist.
@@ -267,7 +264,7 @@ public class Figure : MonoBehaviour
             StartCoroutine("ShowLineRenderer2");
         }
     }
-        IEnumerator ShowLineRenderer2()
+    IEnumerator ShowLineRenderer2()
     {
         for (int i = 0; i < 20; i++)
         {

@@ -23,10 +23,8 @@ public class FigurePaiChi : MonoBehaviour, FigureProp
         if (!isPaiChi) return;
 
         if (collision.gameObject.tag != "Figure") return;
-        {
-            Vector3 dir =collision.gameObject.transform.position- transform.position;
-            collision.gameObject.GetComponent<Rigidbody2D>().AddForce(dir.normalized * power);
-        }
+        Vector3 dir =collision.gameObject.transform.position- transform.position;
+        collision.gameObject.GetComponent<Rigidbody2D>().AddForce(dir.normalized * power);
     }
 
 }

@@ -25,10 +25,8 @@ public class FigureXiQu : MonoBehaviour, FigureProp
 
         if (collision.gameObject.tag == "Star" || collision.gameObject.tag == "Player") return ;
         if (collision.gameObject.name.Contains("ci") || collision.gameObject.name.Contains("light")) return ;
-        {
-            Vector3 dir = transform.position - collision.gameObject.transform.position;
-            collision.gameObject.GetComponent<Rigidbody2D>().AddForce(dir.normalized * power);
-        }
+        Vector3 dir = transform.position - collision.gameObject.transform.position;
+        collision.gameObject.GetComponent<Rigidbody2D>().AddForce(dir.normalized * power);
     }
 
 }

@@ -20,7 +20,7 @@ public class FixedManager : MonoBehaviour
     public GameObject powerEffect;
     public GameObject endEffect;
     public int timeCount = 300;
-private     CountDownManager countBuffTime = null;
+    private CountDownManager countBuffTime = null;
     private string loadSceneName="lv1";
     private void Awake()
     {
@@ -196,7 +196,6 @@ private     CountDownManager countBuffTime = null;
 
     bool isPowerShow = true;
     public void SetPowerShow(bool _is)
-    
     {
         // Triggers fire only on a change. true plays powerDown and false plays powerUp.
         if(_is!=isPowerShow)
