@@ -27,8 +27,8 @@ public class FigureMove : MonoBehaviour, FigureProp
 
     IEnumerator UpdateProp()
     {
-        // Velocity is reapplied every frame, so collisions cannot slow the figure lasting. This
-        // runs until the object is disabled.
+        // Velocity is reapplied every frame, so collisions slow the figure for one frame at most.
+        // This runs until the object is disabled.
         while (true) 
         {
             rby.velocity = velocity;
